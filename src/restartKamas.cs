@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// The button reloads the whole PuzzleScene.
+/// </summary>
+public class restartKamas : MonoBehaviour {
+
+	void OnClick () {
+		Application.LoadLevel("PuzzleScene");
+	}
+}
