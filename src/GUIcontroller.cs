@@ -248,7 +248,7 @@ public class GUIcontroller : MonoBehaviour
             Debug.Log("GUI control : Not found method:" + Btn_Name + "Clicked");	
     }
 	
-	public void pressShowerBtn() {
+	public void ShowerBtnPress() {
         playerControl.createShowerBrush();
 	}
 	

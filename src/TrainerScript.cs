@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class TrainerScript : MonoBehaviour
 {
     /// <summary>
-    /// Order must match the order in which Start adds buttons to btns, because the values are used
+    /// Order must match the order in which Awake adds buttons to btns, because the values are used
     /// as indexes.
     /// </summary>
     private enum btn
@@ -82,8 +82,8 @@ public class TrainerScript : MonoBehaviour
                             ;
     public static TrainerScript thisScr = null;
 
-    // Use this for initialization
-    void Start()
+    // Fills the button list before playerProperties.Awake can start the training.
+    void Awake()
     {
         thisScr = this;
         selfPanel = GameObject.Find("TrainingPanel").GetComponent<UIPanel>();
@@ -107,7 +107,7 @@ public class TrainerScript : MonoBehaviour
     }
 
 	/// <summary>
-	/// Must run after Start has filled btns, or the lock lists come out empty.
+	/// Must run after Awake has filled btns, or the lock lists come out empty.
 	/// </summary>
 	public void InitTrainig()
 	{

@@ -163,8 +163,10 @@ public class WardrobeController : MonoBehaviour {
 				Save.SaveBool("Skin_"+i,true);
 			}
 		}
+		UpdateBuyedSkins ();
 
 		files=System.IO.Directory.GetFiles(SkinsManager._PathBase+"/basic");
+		Array.Sort (files, StringComparer.Ordinal);
 		foreach(string f in files){
 			name=SkinsManager.ExtractFileName(f);
 			// Drops the last four characters, which assumes a dot and a three-letter extension
@@ -218,7 +220,9 @@ public class WardrobeController : MonoBehaviour {
 	}
 
 	public void UpdateBuyedSkins(){
-
+		for (int i=0; i<buyedSkn.Count; i++) {
+			buyedSkn[i]=Load.LoadBool("Skin_"+i);
+		}
 	}
 
 	public void UpdateSkinsStatus(){

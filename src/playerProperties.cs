@@ -79,7 +79,6 @@ public class playerProperties : MonoBehaviour {
 		tranScript = GameObject.Find("TrainingPanel").GetComponent<TrainerScript>();
 		if(!Load.LoadBool(settings.bilZapuskKey)) {
 			Save.SaveBool(settings.bilZapuskKey, true);
-			tranScript.InitTrainig();
 			myLevel		= 1;
 			myOpit		= 0;
 			tonus 		= 20f;
@@ -111,6 +110,7 @@ public class playerProperties : MonoBehaviour {
 			Save.SaveFloat(settings.keyMinTimePuzzle, 60f);
 			Save.SaveInt(settings.keyMaxScorePuzzle, 0);
 			Save.SaveInt(settings.curentRoom, 1);
+			tranScript.InitTrainig();
 		} else {
 			fluryStart();
 			skinName 		= Load.LoadString(settings.skinName);
