@@ -218,7 +218,8 @@ namespace UnityEngine
 	/// <summary>
 	/// A plain state machine with no controller asset: a bool set true enters the state of that name;
 	/// once its bool is false again the state returns to idle2 after 1 s (go_to_sleep ends in
-	/// sleeping); Play enters a state and holds it until a bool enters another.
+	/// sleeping, listen in speaking, both held); Play enters a state and holds it until a bool enters
+	/// another. abort_anim, stop_anim and off_speaking are the controller's ways out, back to idle2.
 	/// </summary>
 	public class Animator : Behaviour
 	{
@@ -245,7 +246,7 @@ namespace UnityEngine
 		{
 			bool old = GetBool(name);
 			bools[name] = value;
-			if (value && !old) Enter(name, false);
+			if (value && !old) Enter(name == "abort_anim" || name == "stop_anim" || name == "off_speaking" ? "idle2" : name, false);
 		}
 
 		public bool GetBool(string name)
@@ -271,6 +272,7 @@ namespace UnityEngine
 			stateTime += Time.deltaTime;
 			if (held || state == "idle2" || GetBool(state) || stateTime < 1f) return;
 			if (state == "go_to_sleep") Enter("sleeping", true);
+			else if (state == "listen") Enter("speaking", true);
 			else Enter("idle2", false);
 		}
 	}
