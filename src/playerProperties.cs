@@ -269,11 +269,11 @@ public class playerProperties : MonoBehaviour {
 		Save.SaveInt(settings.keyMyLevel, myLevel);
 		GUIcontroller.thisScript.ShowLevelUpMsg(myLevel);
 		GUIcontroller.thisScript.GetComponent<WardrobeController>().UpdateSkinsStatus();
-		CloudController.FindEnderSHead();
 		// Levels 5 and 10 trigger the growth step.
 		if(myLevel == 5 || myLevel == 10) {
 			upravleniePlayer.thisScr.vzroslenie();
 		}
+		CloudController.FindEnderSHead();
 	}
 	
 	#region savePlayerProps

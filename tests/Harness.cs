@@ -21,6 +21,12 @@ public class Game
 		host = new Host(scene, seed);
 	}
 
+	/// <summary>A second start: the tutorial ran on the first, so every button is the player's.</summary>
+	public static Game Second(string scene = "main")
+	{
+		return new Game().Restart(scene);
+	}
+
 	/// <summary>A later start on the same folder.</summary>
 	public Game Restart(string scene = "main")
 	{
@@ -36,6 +42,12 @@ public class Game
 	public string Screen() { return Host.Show(); }
 
 	public static playerProperties Pet { get { return playerProperties.myProp; } }
+
+	public static Animator Anim { get { return upravleniePlayer.thisScr.myAnimator; } }
+
+	public static bool State(string name) { return Anim.GetCurrentAnimatorStateInfo(0).IsName(name); }
+
+	public bool Logged(string text) { return log.Exists(l => l.Contains(text)); }
 
 	public static T Get<T>(string path) where T : class { return GameObject.Find(path).GetComponent<T>(); }
 
