@@ -194,6 +194,7 @@ public static class Scenes
 		GameObject coins = Obj("TopLeft", Panel("CoinsPanel", ui, 1f).gameObject, -250f, 520f);
 		UIImageButton coinBtn = Button<GUIKeyHook>("CoinBtn", coins, 0f, 0f, atlas);
 		Button<GUIKeyHook>("BuyCoinsBtn", coins, 120f, 0f, atlas);
+		Button<GUIKeyHook>("TSTBtn", coins, 240f, 0f, atlas);
 		Label("CoinsLabel", coins);
 
 		GameObject labels = Panel("labelsPanel", ui, 1f).gameObject;
@@ -250,8 +251,7 @@ public static class Scenes
 		UIPanel shop = Panel("magazinPanel", ui, 0f);
 		GameObject shopCentr = Anchor("Centr", shop.gameObject).gameObject;
 		Button<GUIKeyHook>("FSBtn", shopCentr, -150f, 0f, atlas);
-		Button<GUIKeyHook>("TwitBtn", shopCentr, 0f, 0f, atlas);
-		Button<GUIKeyHook>("TSTBtn", shopCentr, 150f, 0f, atlas);
+		Button<GUIKeyHook>("TwitBtn", shopCentr, 150f, 0f, atlas);
 
 		GameObject miniGames = Anchor("Centr", Panel("MiniGame", ui, 0f).gameObject).gameObject;
 		GameObject mPanel = Obj("MPanel", miniGames);
