@@ -150,7 +150,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public float pitch = 1f;
-		public float volume = 1f;
 		bool playing;
 		float startTime;
 		float pausedAt;
@@ -195,8 +194,6 @@ namespace UnityEngine
 			startTime = Time.time;
 			return recording;
 		}
-
-		public static bool IsRecording(string deviceName) { return recording != null; }
 
 		/// <summary>The sample the recording has reached.</summary>
 		public static int GetPosition(string deviceName)

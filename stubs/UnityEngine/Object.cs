@@ -111,13 +111,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-			return null;
-		}
-
 		public T GetComponentInChildren<T>() where T : class
 		{
 			if (!activeInHierarchy) return null;
@@ -148,12 +141,7 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component, new()
 		{
-			return (T)AddComponent(typeof(T));
-		}
-
-		public Component AddComponent(Type type)
-		{
-			Component c = (Component)Activator.CreateInstance(type);
+			T c = new T();
 			c.gameObject = this;
 			components.Add(c);
 			if (!isAsset) Engine.Awake(c);
@@ -163,8 +151,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 
 		/// <summary>An active object by name; a path such as "A/B/C" matches the end of its hierarchy path.</summary>
 		public static GameObject Find(string name)
@@ -191,8 +177,6 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : null;
 		}
 
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return Engine.objects.FindAll(go => go.tag == tag && go.activeInHierarchy).ToArray();
@@ -213,7 +197,6 @@ namespace UnityEngine
 		public Collider collider { get { return gameObject.collider; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
-		public Camera camera { get { return gameObject.camera; } }
 
 		/// <summary>Called on a copy made by Instantiate, so that it owns its own state.</summary>
 		internal virtual void OnCloned(Component original) { }
@@ -247,11 +230,7 @@ namespace UnityEngine
 			invokes.Add(new Engine.Invocation { method = methodName, due = Time.time + time, repeat = repeatRate });
 		}
 
-		public void CancelInvoke() { invokes.Clear(); }
-
 		public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-
-		public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -295,8 +274,6 @@ namespace UnityEngine
 			set { euler = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z)); }
 		}
 
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
-
 		static float Wrap(float a)
 		{
 			a %= 360f;
@@ -305,8 +282,6 @@ namespace UnityEngine
 		}
 
 		public void Rotate(Vector3 axis, float angle) { localEulerAngles = euler + axis * angle; }
-
-		public void Rotate(Vector3 eulers) { localEulerAngles = euler + eulers; }
 
 		public int childCount { get { return children.Count; } }
 
@@ -322,8 +297,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-
-		public Transform Find(string name) { return FindChild(name); }
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 

@@ -79,7 +79,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
 		public static Camera main
@@ -124,7 +123,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -150,21 +148,18 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get; private set; }
 
 		internal static void Reset()
 		{
 			time = 0f;
 			deltaTime = 0f;
 			timeScale = 1f;
-			frameCount = 0;
 		}
 
 		internal static void BeginFrame()
 		{
 			deltaTime = fixedDeltaTime * timeScale;
 			time += deltaTime;
-			frameCount++;
 		}
 	}
 
@@ -184,8 +179,6 @@ namespace UnityEngine
 				return dir;
 			}
 		}
-
-		public static string loadedLevelName { get { return Engine.loadedLevel; } }
 
 		/// <summary>At the end of the frame the scene goes, but for the kept objects, and the level is built.</summary>
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
