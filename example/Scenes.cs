@@ -456,8 +456,9 @@ public static class Scenes
 		GameObject rider = Obj("RocketBoy", null);
 		rider.AddComponent<BoxCollider>().size = new Vector3(0.8f, 1f, 1f);
 		rider.AddComponent<coinIntersect>();
-		cam.gameObject.AddComponent<cameraScript>().targetPoint = rider.transform;
-		cam.GetComponent<cameraScript>().height = 2f;
+		cameraScript follow = cam.gameObject.AddComponent<cameraScript>();
+		follow.targetPoint = rider.transform;
+		follow.height = 2f;
 
 		rocketBoyController rb = Obj("Controller", null).AddComponent<rocketBoyController>();
 		rb.rocketBoy = rider;

@@ -170,7 +170,7 @@ public static class NGUITools
 		foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>())
 		{
 			Vector3 s = w.transform.localScale;
-			size = new Vector3(Mathf.Abs(s.x) > size.x ? Mathf.Abs(s.x) : size.x, Mathf.Abs(s.y) > size.y ? Mathf.Abs(s.y) : size.y, 1f);
+			size = new Vector3(Mathf.Max(size.x, Mathf.Abs(s.x)), Mathf.Max(size.y, Mathf.Abs(s.y)), 1f);
 		}
 		box.size = size;
 		return box;

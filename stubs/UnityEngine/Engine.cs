@@ -39,7 +39,6 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
-			objects.Clear();
 			destroyQueue.Clear();
 			overlapping.Clear();
 			pendingLevel = null;
