@@ -115,11 +115,16 @@ public class Host
 		return go;
 	}
 
-	/// <summary>The UI camera passes a tap only to a button whose collider is enabled.</summary>
+	/// <summary>The UI camera passes a tap only to a button that can be seen and whose collider is enabled.</summary>
 	static GameObject Button(string path)
 	{
 		GameObject go = Find(path);
 		if (go == null) return null;
+		if (!Visible(go))
+		{
+			Engine.output("hidden: " + path);
+			return null;
+		}
 		Collider col = go.GetComponent<Collider>();
 		if (col == null || !col.enabled)
 		{

@@ -39,8 +39,8 @@ public class MenuTests
 		Assert.Equal("enderman_05", Load.LoadString(settings.skinName));
 		Assert.Same(grid.GetChild(4).GetComponent<TextureObj>().texture, GameObject.Find("ender_little/Mesh").GetComponent<Renderer>().material.mainTexture);
 
-		g = Wardrobe(g.Restart().Restart());
-		g.Do("click " + Cells + "SkinKey04");
+		g = g.Restart().Restart();
+		g.Do("click BedRoom/DownLeft/ChooseBtn", "frames 25", "click " + Cells + "SkinKey04");
 		Assert.False(Active("Wardrobe/Down/BuyBtn"));
 		Assert.True(Active("Wardrobe/Down/SetBtn"));
 		g.Do("click " + Cells + "SkinKey05");
@@ -51,20 +51,20 @@ public class MenuTests
 	public void SlotsAreBoughtWithCoinsAndNewOrEditSkinOpensTheSkinEditor()
 	{
 		Game g = Wardrobe(Game.Second());
-		g.Do("click " + Cells + "A");
+		g.Do("click " + Cells + "A", "frames 25");
 		Assert.Equal(112, GUIcontroller.thisScript.curentRoom);
 		g.Do("click BuyPlace/Centr/Buy1PlaceBtn");
 		Assert.Equal(21112, GUIcontroller.thisScript.curentRoom);
 		Assert.Equal(1, Load.LoadInt("UserCels"));
 		GUIcontroller.thisScript.curentRoom = 112;
 		Game.Pet.kolMonet = 2500;
-		g.Do("click BuyPlace/Centr/Buy3PlaceBtn");
+		g.Do("frames 25", "click BuyPlace/Centr/Buy3PlaceBtn");
 		Assert.Equal(12, GUIcontroller.thisScript.curentRoom);
 		Assert.Equal(4, Load.LoadInt("UserCels"));
 		Assert.Equal(4, CryptoPlayerPrefs.GetInt(settings.keychainKeyCells));
 		Assert.Equal(500, Game.Pet.kolMonet);
 		Assert.Equal(20, GameObject.Find(Cells.TrimEnd('/')).transform.childCount);
-		g.Do("click " + Cells + "B");
+		g.Do("frames 25", "click " + Cells + "B");
 		Assert.True(g.Logged("loaded SkinEditor"));
 		Assert.Equal(1, Load.LoadInt("SM_action"));
 		Assert.True(Game.Pet.toSkinMaker);
@@ -79,18 +79,18 @@ public class MenuTests
 		const string mg = "MiniGame/Centr/MPanel/ButtonBox/";
 		Assert.True(Active(mg + "MiniGame1/PlayBtn"));
 		Assert.False(Active(mg + "MiniGame2/PlayBtn"));
-		g.Do("click " + mg + "MiniGame2/BuyBtn");
+		g.Do("click " + mg + "MiniGame2/BuyBtn", "frames 25");
 		Assert.Equal(21011, GUIcontroller.thisScript.curentRoom);
-		g.Do("click WarningPanel/Centr/NoBtn");
+		g.Do("click WarningPanel/Centr/NoBtn", "frames 25");
 		Game.Pet.kolMonet = 250;
 		g.Do("click " + mg + "MiniGame2/BuyBtn");
 		Assert.Equal(50, Game.Pet.kolMonet);
 		Assert.True(Active(mg + "MiniGame2/PlayBtn"));
 		Assert.Equal(1, CryptoPlayerPrefs.GetInt("keyKeychainGame2"));
-		g.Do("click " + mg + "MiniGame4/BuyBtn");
+		g.Do("click " + mg + "MiniGame4/BuyBtn", "frames 25");
 		Assert.Equal(21011, GUIcontroller.thisScript.curentRoom);
 		Assert.Equal(50, Game.Pet.kolMonet);
-		g.Do("click WarningPanel/Centr/NoBtn");
+		g.Do("click WarningPanel/Centr/NoBtn", "frames 25");
 
 		g.Do("click " + mg + "MiniGame2/PlayBtn");
 		Assert.True(g.Logged("loaded PuzzleScene"));

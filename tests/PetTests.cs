@@ -114,7 +114,7 @@ public class PetTests
 		Game g = Game.Second();
 		g.Do("frames 40");
 		Assert.Contains("label CoinsLabel: 100", g.Screen());
-		Assert.Equal(Game.Pet.radost / 100f, Game.Get<UISliderAdv>("IndRadost").sliderValue, 3);
+		Assert.Equal(Game.Pet.radost / 100f, Game.Get<UISliderAdv>("IndRadost").sliderValue, 0.001f);
 		Game.Pet.isSleeping = true;
 		g.Do("frames 15");
 		Assert.NotEqual(1f, GameObject.Find("IndTonus").transform.localScale.x);

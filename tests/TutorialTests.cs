@@ -62,8 +62,9 @@ public class TutorialTests
 		Vector3 finger = GameObject.Find("FingerPanel/Finger").transform.position;
 		Vector3 ball = GameObject.Find("GameRoom/DownRight/GameBtn").transform.position;
 		Assert.Equal(ball.x, finger.x, 3);
-		// Without play the joy does not rise, so the step waits.
-		g.Do("frames 700");
+		// Without play the joy does not rise, so the step waits; its OK is hidden meanwhile.
+		g.Do("frames 700", Ok);
+		Assert.True(g.Logged("hidden: TrainingPanel/Centr/TrainingOkBtn"));
 		Assert.StartsWith("Let’s try", Msg());
 	}
 }
