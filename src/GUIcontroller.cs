@@ -411,7 +411,7 @@ public class GUIcontroller : MonoBehaviour
     /// limit in Update starts over.
     /// </summary>
     public void SpeechOffBtnPress() {
-        if (!playerProperties.myProp.isPlay) {
+        if (!(playerProperties.myProp.isPlayingGame || playerProperties.myProp.isPlayingBall)) {
             speecker.speechActive = true;
             audioSettings.thisScript.backgroundSource.Pause();
             recordTime = 0f;

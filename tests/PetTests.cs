@@ -297,6 +297,20 @@ public class PetTests
 	}
 
 	[Fact]
+	public void TalkIsRefusedWhileTheBallPlays()
+	{
+		Game g = Game.Second();
+		g.Do("click GameRoom/DownRight/GameBtn", "frames 2", "touch began 0 2.5", "frames 2", "press GameRoom/Down/SpeechOffBtn", "frames 5");
+		Assert.False(Game.Pet.isRecord);
+		Assert.Null(Game.Get<UISprite>("GameRoom/Down/RecordSprite").atlas);
+		Assert.True(Game.State("playing_with_ball"));
+		g.Do("release GameRoom/Down/SpeechOffBtn");
+		Assert.False(AudioGrab.thisScr.voiceSource.isPlaying);
+		g.Do("frames 400", "press GameRoom/Down/SpeechOffBtn");
+		Assert.True(Game.Pet.isRecord);
+	}
+
+	[Fact]
 	public void RecordingStopsByItselfAfterTwentySeconds()
 	{
 		Game g = Game.Second();
