@@ -441,7 +441,7 @@ public static class Scenes
 		return pet;
 	}
 
-	/// <summary>The rocket ride: the rider, the coins above it, the labels and the restart.</summary>
+	/// <summary>The rocket ride: the rider, the coins above it, the labels, the restart and the way back.</summary>
 	public static void RocketBoyGame()
 	{
 		Camera cam = MainCamera(0f, 2f, 6f);
@@ -451,6 +451,7 @@ public static class Scenes
 		Label("labResult", result);
 		Label("labMaxHight", result);
 		Button<butRestartRocketBoy>("RestartBtn", result, 0f, -200f, null);
+		Button<butBackToMain>("BackBtn", ui, -250f, 500f, null);
 		Panel("socialPanel", ui, 0f);
 
 		GameObject rider = Obj("RocketBoy", null);
@@ -481,7 +482,7 @@ public static class Scenes
 		rb.radostForDistance = 2;
 	}
 
-	/// <summary>The tile-turn picture: twelve cells, each a tile and the button that turns it.</summary>
+	/// <summary>The tile-turn picture: twelve cells, each a tile and the button that turns it; the new puzzle and the way back.</summary>
 	public static void PuzzleGaltelor()
 	{
 		MainCamera(0f, 0f, 5f);
@@ -495,6 +496,7 @@ public static class Scenes
 			}
 		Label("labTime", ui);
 		Button<restartPuzzle>("NewPuzzleBtn", ui, 250f, 500f, null);
+		Button<butBackToMain>("BackBtn", ui, -250f, 500f, null);
 		GameObject result = Panel("resultPanel", ui, 0f).gameObject;
 		Label("labResult", result);
 		Label("labMaxTime", result);
@@ -506,13 +508,14 @@ public static class Scenes
 		gc.ptRadostForWin = 10;
 	}
 
-	/// <summary>The line-slide match: the board's controller, seven balls, the labels and the reload.</summary>
+	/// <summary>The line-slide match: the board's controller, seven balls, the labels, the reload and the way back.</summary>
 	public static void PuzzleScene()
 	{
 		MainCamera(0f, 0f, 3.5f);
 		GameObject ui = Obj("UI Root", null, 0f, 0f, 110f);
 		Label("labTime", ui);
 		Label("labScore", ui);
+		Button<butBackToMain>("BackBtn", ui, -250f, 500f, null);
 		GameObject result = Panel("resultPanel", ui, 0f).gameObject;
 		Label("labResult", result);
 		Label("labMaxHight", result);

@@ -112,6 +112,7 @@ public class MiniGameMainController : MonoBehaviour {
     public void CloseBtnClicked()
     {
         gui.SaveBeforeChengeScene();
+        playerProperties.myProp.isMiniGames = false;
         Application.LoadLevel(0);
     }
 

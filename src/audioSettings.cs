@@ -41,6 +41,11 @@ public class audioSettings : MonoBehaviour {
 		playSound(buttonsSound);
 	}
 
+	public void playBackgroundSound() {
+		backgroundSource.clip = backgroundSound;
+		backgroundSource.Play();
+	}
+
 	public void playMGBackgroundSound() {
 		backgroundSource.clip = mgBackgroundSound;
 		backgroundSource.Play();

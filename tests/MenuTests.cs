@@ -71,7 +71,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void MiniGameMenuBuysWithCoinsAndPlayOpensTheGameWithTheMusicKept()
+	public void MiniGameMenuBuysWithCoinsPlayOpensTheGameWithTheMusicKeptAndBackReopensTheMenu()
 	{
 		Game g = Game.Second();
 		g.Do("click GameRoom/DownLeft/ShopBtn", "frames 25");
@@ -99,10 +99,16 @@ public class MenuTests
 		Assert.Equal("mgMusic", audioSettings.thisScript.backgroundSource.clip.name);
 		Assert.True(audioSettings.thisScript.backgroundSource.isPlaying);
 		Assert.Equal(11, PlayerPrefs.GetInt(settings.curentRoom));
+
+		g.Do("click BackBtn", "frames 25");
+		Assert.Contains("panel MiniGame", g.Screen());
+		Assert.False(Game.Pet.isPlayingGame);
+		Assert.Equal("music", audioSettings.thisScript.backgroundSource.clip.name);
+		Assert.True(audioSettings.thisScript.backgroundSource.isPlaying);
 	}
 
 	[Fact]
-	public void MiniGameMenuCloseReloadsTheMainScene()
+	public void MiniGameMenuCloseReloadsTheMainSceneAndPettingWorksAgain()
 	{
 		Game g = Game.Second();
 		g.Do("click GameRoom/DownLeft/ShopBtn", "frames 25", "click MiniGame/Centr/MiniGame0/CloseBtn", "frames 1");
@@ -110,6 +116,8 @@ public class MenuTests
 		Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), go => go.name == "playerProperties");
 		Assert.Equal(1, GUIcontroller.thisScript.curentRoom);
 		Assert.Equal(0, Engine.exceptions);
+		g.Do("touch began 0 0.95", "touch moved 0 0.9");
+		Assert.True(Game.State("touch_head"));
 	}
 
 	[Fact]
