@@ -409,7 +409,7 @@ public class GameController : MonoBehaviour {
 			}
 
 			//если отпустили палец или нет тачей то сдвинуть 
-			if(((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended && isEnableTouchMove && !isMove) || (Input.touchCount < 0 && isEnableTouchMove && !isMove))){  
+			if(((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended && isEnableTouchMove && !isMove) || (Input.touchCount == 0 && isEnableTouchMove && !isMove))){  
 				isEnableTouchMove = false;
 				// Set first so no later touch frame moves the line while the result is scanned and
 				// animated.
@@ -553,7 +553,7 @@ public class GameController : MonoBehaviour {
 				for(int j=0;j<6;j++){
 					// A bonus ball in a matched block marks its whole 3x3 neighbourhood, clipped
 					// to the board, for removal.
-					if(newStarArr[i,j,3] == 1) //флаг онусной функции, саму звезду ищем по тэгу
+					if(newStarArr[i,j,3] != 0) //флаг онусной функции, саму звезду ищем по тэгу
 					{
 						GameObject instansStar = getBallByTag((int)newStarArr[i,j,1]);//находим бонусную звезду по тэгу
 						Properties prop = instansStar.GetComponent<Properties>();
@@ -594,9 +594,8 @@ public class GameController : MonoBehaviour {
 							Destroy(instansStar, time);
 						}
 						if(i == 11){
-							// Touch input reopens when cell 11's ball is back, scaled at 0.1 s per
-							// cell.
-							Invoke("setIsMoveNo", 0.1f*Mathf.Abs(instansStar.transform.position.x - stars[touchRow, i, 2]));
+							// Touch input reopens when the line is back and its copies are gone.
+							Invoke("setIsMoveNo", time);
 						}
 					}
 				}else{
@@ -610,7 +609,7 @@ public class GameController : MonoBehaviour {
 							Destroy(instansStar, time);
 						}
 						if(i == 11){
-							Invoke("setIsMoveNo", 0.1f*Mathf.Abs(instansStar.transform.position.y - stars[i, touchColl, 3]));
+							Invoke("setIsMoveNo", time);
 						}
 
 					}
@@ -1144,6 +1143,7 @@ public class GameController : MonoBehaviour {
 
 	void vklTimeOut(){ //если время истекло // отключить по ходу игры
 		CancelInvoke ("counterBonusStar");
+		CancelInvoke ("scanArrayAndResult");
 		labResult.text = "Time is up!";
 		otobrMaxScore();
 		resultPanel.alpha = 1;
@@ -1201,14 +1201,13 @@ public class GameController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Removes drag copies, which carry tags of 100 and up; tag 100 itself is not matched by the
-	/// &gt; test.
+	/// Removes drag copies, which carry tags of 100 and up.
 	/// </summary>
 	void deleteBalls(){ //удаляет все шары которые упали вне ожидания
 		GameObject[] balls = GameObject.FindGameObjectsWithTag("tagBall");
 		foreach(GameObject ball in balls){
 			Properties prop = ball.GetComponent<Properties>();
-			if(prop.myTag > 100){
+			if(prop.myTag >= 100){
 				Destroy(ball);
 			}
 		}
