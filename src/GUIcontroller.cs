@@ -181,9 +181,9 @@ public class GUIcontroller : MonoBehaviour
 		// Outside a return from the skin editor, saved overlays are dropped and the pet starts in
 		// the bare room.
 		if (!playerProperties.myProp.toSkinMaker) {
-			playerProperties.myProp.toSkinMaker = false;
             curentRoom = preSelectRoom;
 		}
+		playerProperties.myProp.toSkinMaker = false;
 		
 		// The player's room index is zero-based, while room codes start at 1.
 		playerControl.nomKom = preSelectRoom - 1;
@@ -431,7 +431,13 @@ public class GUIcontroller : MonoBehaviour
             if ((levelUpMsg) != null)
                 levelUpMsg.text = "Hooray!\nYour pet gets\nthe level " + level;
         }
-        // The +20000 layer must be removed by OkBtnClicked, or the level-up panel stays open.
+        // Layers of 1000 and up (shop, warning, status) close first, as the +20000 layer over
+        // them would fall outside the level-up band. The +20000 layer must be removed by
+        // OkBtnClicked, or the level-up panel stays open.
+        if (curentRoom > 1000) {
+            curentRoom %= 1000;
+            playerProperties.myProp.isMagazin = false;
+        }
         curentRoom += 20000;
     }
     

@@ -156,6 +156,7 @@ public class TrainerScript : MonoBehaviour
 		fitBackOk = true;
 
 		TrainingKeyLock(lockingBtns);
+		TrainingCheckBtn(curentLockingBtns);
 	}
 
 	void TrainingKeyLock(List<bool> lockedBtns)
@@ -267,7 +268,7 @@ public class TrainerScript : MonoBehaviour
                         lockingBtns[(int)btn.SleepBtn] = false;
                         SetFinger(-1);
                         // Stops the per-frame lock refresh while the pet sleeps, so the buttons
-                        // stay as set here.
+                        // stay as the OK sets them.
                         checkActive = false;
                         TrainingCheckBtn(curentLockingBtns);
                         break;

@@ -100,14 +100,14 @@ public class UISliderAdv : IgnoreTimeScale
 	}
 	void Update ()
 	{
-		// curentTime is never reset, so after the first 0.02 seconds this block runs every frame
-		// and the rise speed depends on frame rate.
+		// Steps and pulses once per 0.02 seconds of game time, at most once a frame.
 		if(curentTime >= 0.02)
 		{
-			// Stops at the last whole step below the target, so the bar can fall just short of it.
-			if (targetRawValue >= rawValue + stepRaw)
+			curentTime -= 0.02f;
+			// The last step stops at the target, whatever the float rounding of the steps.
+			if (targetRawValue > rawValue)
 			{
-				rawValue += stepRaw;
+				rawValue = Mathf.Min(rawValue + stepRaw, targetRawValue);
 				Set(rawValue);
 			}
 			if(isFlash)

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 public class playerProperties : MonoBehaviour {
 	
@@ -66,12 +67,15 @@ public class playerProperties : MonoBehaviour {
 	public bool				toSkinMaker;
 	public TrainerScript	tranScript;
 	private readonly IList<int> 		_notificationIds = new List<int>();
+	private bool			isPause;								// Set by a pause; the resume sent at launch finds it clear.
 	private string 			notifSound = "notif.wav";
 		#region Sobitiya
 	private void fluryStart() {
 	}
 	#endregion
 	void Awake() {
+		foreach(string id in Load.LoadString(settings.keyNotificationIds).Split(new char[]{';'}, StringSplitOptions.RemoveEmptyEntries))
+			_notificationIds.Add(int.Parse(id));
 		stopNotifications();
 		dirtyArray = new float[6];
 		DontDestroyOnLoad(this.gameObject);
@@ -127,7 +131,7 @@ public class playerProperties : MonoBehaviour {
 			isPorogRadosti	= Load.LoadBool(settings.keyIsPorogRadosti);
 			isPorogSitosti	= Load.LoadBool(settings.keyIsPorogSitosti);
 			string qDT 		= Load.LoadString(settings.keyQuitDateTime);
-			TimeSpan timeOffline = System.DateTime.Now - System.DateTime.Parse(qDT);
+			TimeSpan timeOffline = System.DateTime.Now - System.DateTime.Parse(qDT, CultureInfo.InvariantCulture);
 			pereschetSvoistv(timeOffline.TotalMinutes);
 			//свет - если спит, то темно
 			if(isSleeping)
@@ -145,9 +149,8 @@ public class playerProperties : MonoBehaviour {
 	
 	void Update() {
 		if(!isWash) {
-			// Frame time is taken from fixedDeltaTime though this runs in Update, so accumulation
-			// follows the fixed step, not the real frame time.
-			timeDirty += Time.fixedDeltaTime;
+			// Frame time, which is 0 while the level-up message pauses the game.
+			timeDirty += Time.deltaTime;
 			if(timeDirty >= uvDirtyTime * 60f) {
 				// Whole periods elapsed; after a long absence one step can add several increments.
 				// Example: uvDirtyTime 2 gives a 120 s period, so timeDirty 250 adds uvDirtyProc
@@ -170,7 +173,7 @@ public class playerProperties : MonoBehaviour {
 			&& !isWardrobe 
 			&& !isWash
 			&& !TrainerScript.thisScr.training) {
-			timeBezdeistv += Time.fixedDeltaTime;
+			timeBezdeistv += Time.deltaTime;
 		}
 		
 		#region proverka radost
@@ -196,10 +199,10 @@ public class playerProperties : MonoBehaviour {
 		}
 		if(isPlayingGame || isPlayingBall) {
 			if(radost < radostPtInLevArr[myLevel-1])
-			radost += uvRadostPtMin * Time.fixedDeltaTime / 60f;
+			radost += uvRadostPtMin * Time.deltaTime / 60f;
 		} else {
 			if(radost > 0f)
-			radost -= (isSleeping? umRadostProcMinSleep : umRadostProcMin) * radostPtInLevArr[myLevel-1] / 100f * Time.fixedDeltaTime / 60f;
+			radost -= (isSleeping? umRadostProcMinSleep : umRadostProcMin) * radostPtInLevArr[myLevel-1] / 100f * Time.deltaTime / 60f;
 		}
 		#endregion
 		#region proverka tonus
@@ -222,10 +225,10 @@ public class playerProperties : MonoBehaviour {
 		}
 		if(isSleeping) {
 			if(tonus < tonusPtInLevArr[myLevel-1])
-			tonus += uvTonusPtMin[myLevel-1] * Time.fixedDeltaTime / 60f;
+			tonus += uvTonusPtMin[myLevel-1] * Time.deltaTime / 60f;
 		} else {
 			if(tonus > 0f)
-			tonus -= (isPlayingGame||isPlayingBall ? umTonusProcMinGame : umTonusProcMin) * tonusPtInLevArr[myLevel-1] / 100f * Time.fixedDeltaTime / 60f;
+			tonus -= (isPlayingGame||isPlayingBall ? umTonusProcMinGame : umTonusProcMin) * tonusPtInLevArr[myLevel-1] / 100f * Time.deltaTime / 60f;
 		} 
 		#endregion
 		#region proverka sitost
@@ -248,7 +251,7 @@ public class playerProperties : MonoBehaviour {
 		}
 		// Fullness decays in every state, sleep included, and has no gain path here.
 		if(sitost > 0f)
-			sitost -= (isPlayingGame||isPlayingBall ? umSitostProcMinGame : umSitostProcMin) * sitostPtInLevArr[myLevel-1] / 100f * Time.fixedDeltaTime / 60f;
+			sitost -= (isPlayingGame||isPlayingBall ? umSitostProcMinGame : umSitostProcMin) * sitostPtInLevArr[myLevel-1] / 100f * Time.deltaTime / 60f;
 		#endregion
 		
 		//Check opyta.
@@ -306,20 +309,23 @@ public class playerProperties : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// On pause the quit time is stored before stats are saved and reminders scheduled; on resume
-	/// that stored time drives the offline recalculation.
+	/// On pause the quit time is stored before stats are saved and reminders scheduled; on the
+	/// resume after it that stored time drives the offline recalculation, which Awake has done at
+	/// launch.
 	/// </summary>
 	void OnApplicationPause(bool pauseStatus) {
 		if(pauseStatus) {
-			// Written with the default culture format, and read back by DateTime.Parse, so both
-			// sides must use the same culture.
-			Save.SaveString(settings.keyQuitDateTime, System.DateTime.Now.ToString());
+			isPause = true;
+			// Written and read back in the invariant culture, so a change of the device's language
+			// or region between sessions reads the same time.
+			Save.SaveString(settings.keyQuitDateTime, System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
 			savePlayerProps();
 			GUIcontroller.thisScript.SaveBeforeChengeScene();
 			makeNotifications();
-		} else {
+		} else if(isPause) {
+			isPause = false;
 			string qDT 		= Load.LoadString(settings.keyQuitDateTime);
-			TimeSpan timeOffline = System.DateTime.Now - System.DateTime.Parse(qDT);
+			TimeSpan timeOffline = System.DateTime.Now - System.DateTime.Parse(qDT, CultureInfo.InvariantCulture);
 			pereschetSvoistv(timeOffline.TotalMinutes);
 			stopNotifications();
 		}
@@ -376,6 +382,7 @@ public class playerProperties : MonoBehaviour {
 		_notificationIds.Add(id);
 		id = EtceteraAndroid.scheduleNotification(proveritTimeNotif(86400d*7d), "Ender ", textNotifications[2], string.Empty, string.Empty);
 		_notificationIds.Add(id);
+		Save.SaveString(settings.keyNotificationIds, string.Join(";", _notificationIds));
 	}
 	/// <summary>
 	/// Returns seconds from now, at least one hour, moved out of the 22:00 to 10:00 window to 10:00
@@ -402,12 +409,13 @@ public class playerProperties : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The list is never cleared, so ids cancelled earlier are cancelled again on the next call.
+	/// Cancels the reminders scheduled since the last call, those of an earlier session included.
 	/// </summary>
 	void stopNotifications() {
 		foreach(int id in _notificationIds) {
 			EtceteraAndroid.cancelNotification(id);
 		}
+		_notificationIds.Clear();
 	}
 
 	/// <summary>

@@ -53,6 +53,7 @@ public class settings : MonoBehaviour {
 	public static string		keyDirty			= "keyDirty";
 	public static string		keyFromMiniGame		= "keyFromMiniGame";							// для того чтобы отследить с какой мини-игры пришел да))
 	public static string		keyQuitDateTime		= "keyQuitDateTime";
+	public static string		keyNotificationIds	= "keyNotificationIds";
 	
 	#region Games and skins data keys
 	public static string		keyBuyGame			= "keyBuyGame";
@@ -160,7 +161,7 @@ public class settings : MonoBehaviour {
 		// version 2 and skip this.
 		if(CryptoPlayerPrefs.GetInt(keyVersion) == 1) {
 			//Устанавливаем метку версии
-			CryptoPlayerPrefs.SetInt(keyVersion, 1);
+			CryptoPlayerPrefs.SetInt(keyVersion, curentVersion);
 			//Получаем число кеша из обычного хранилища и записываем его в keychain
 			CryptoPlayerPrefs.SetInt(keychainKeyCells, Load.LoadInt("UserCels"));
 		}

@@ -55,6 +55,7 @@ public class upravleniePlayer : MonoBehaviour {
 	private Vector3 curTouchWorldPosition; //координаты точки касания в игре
 	private ArrayList arrChastiTela; //массив с текстурами для всех частей тела, формируется на основании текстуры скина(для отображения грязи)
 	private ArrayList arrChastiTelaDirty; //массив с текстурами для всех частей тела, формируется на основании текстуры грязи(для отображения анимации грязи)
+	private Texture2D dirtSkin; //the last composed dirty skin
 	public bool isOblako;
 	public bool needStopSpeeking; //флаг нужно ли остановить проигрывание анимации разговора после того, как закончилась озвучка
 	private GameObject enderMesh;
@@ -187,7 +188,7 @@ public class upravleniePlayer : MonoBehaviour {
 				if(randomAnim==2 && playerProperties.myProp.sitost>playerProperties.myProp.sitostPtInLevArr[playerProperties.myProp.myLevel-1]/100f*playerProperties.myProp.porogSitostiProcForMG_Slip ||
 					randomAnim==3 && playerProperties.myProp.tonus>playerProperties.myProp.tonusPtInLevArr[playerProperties.myProp.myLevel-1]/100f*playerProperties.myProp.porogTonusaProcForMG ||
 					randomAnim==0 && playerProperties.myProp.sitost<playerProperties.myProp.sitostPtInLevArr[playerProperties.myProp.myLevel-1]/100f*playerProperties.myProp.porogSitostiProcForMG_Slip ||
-					randomAnim==0 && playerProperties.myProp.tonus<playerProperties.myProp.sitostPtInLevArr[playerProperties.myProp.myLevel-1]/100f*playerProperties.myProp.porogTonusaProcForMG
+					randomAnim==0 && playerProperties.myProp.tonus<playerProperties.myProp.tonusPtInLevArr[playerProperties.myProp.myLevel-1]/100f*playerProperties.myProp.porogTonusaProcForMG
 					){
 					next=true;
 				}
@@ -576,6 +577,7 @@ public class upravleniePlayer : MonoBehaviour {
 								isTBF=false;
 							}
 						}
+						isTBH=isTBB=isTBF=false;
 
 						// Ending a stroke, like dragging off the pet, pays the touch coin roll
 						// once per stroked part.
@@ -897,8 +899,9 @@ public class upravleniePlayer : MonoBehaviour {
 		ArrayList finalDirtTextures=new ArrayList();
 		finalDirtTextures.Clear();
 		// Dirt value to target stage: dirt × dirtStateCount / 100, truncated. For example, dirt 60
-		// with 5 stages gives stage 3, and dirt 100 gives 5.
-		int nomForModDirty=(int)(playerProperties.myProp.dirtyArray[bodyPart]*dirtStateCount/100f);
+		// with 5 stages gives stage 3, and dirt 100 gives 5. Slots 2 and 3, like 4 and 5, share a
+		// row, which takes the dirtier of the two.
+		int nomForModDirty=(int)(Mathf.Max(playerProperties.myProp.dirtyArray[bodyPart], playerProperties.myProp.dirtyArray[bodyPart<2 ? bodyPart : bodyPart^1])*dirtStateCount/100f);
 		// Maps the six dirtyArray slots onto skinMap rows. Several slots share one row, so they
 		// all paint into the same pieces.
 		if(bodyPart==1){
@@ -955,6 +958,7 @@ public class upravleniePlayer : MonoBehaviour {
 								resColor.r=UnityEngine.Random.Range(0.0f, 0.4f);
 								resColor.g=resColor.r;
 								resColor.b=resColor.r;
+								resColor.a=1f;
 								((Texture2D)arrChastiTelaDirty[bodyPart*6+i]).SetPixel(inverseRndX, inverseRndY, resColor);
 								next=true;
 							}else{
@@ -1016,8 +1020,11 @@ public class upravleniePlayer : MonoBehaviour {
 			}
 
 			// The composed 64×64 texture replaces the pet's preview texture each time the stage
-			// changes.
-			GUIcontroller.thisScript.SetTexturePreview(gameObject, sobratSkinIzArr(finalDirtTextures));
+			// changes; the pieces and the texture it replaces are destroyed.
+			if(dirtSkin!=null) Destroy(dirtSkin);
+			dirtSkin=sobratSkinIzArr(finalDirtTextures);
+			GUIcontroller.thisScript.SetTexturePreview(gameObject, dirtSkin);
+			foreach(Texture2D piece in finalDirtTextures) Destroy(piece);
 		}
 	}
 }

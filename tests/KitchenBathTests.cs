@@ -127,12 +127,14 @@ public class KitchenBathTests
 		Assert.False(Game.Anim.GetBool("washing"));
 	}
 
+	static Texture2D Skin() { return (Texture2D)GameObject.Find("ender_little/Mesh").GetComponent<Renderer>().material.mainTexture; }
+
+	/// <summary>Grey dirt drawn over the white skin, opaque.</summary>
 	static int DirtPixels(int x, int y, int w, int h)
 	{
-		Texture2D skin = (Texture2D)GameObject.Find("ender_little/Mesh").GetComponent<Renderer>().material.mainTexture;
 		int n = 0;
-		foreach (Color c in skin.GetPixels(x, y, w, h))
-			if (c.a == 0f) n++;
+		foreach (Color c in Skin().GetPixels(x, y, w, h))
+			if (c.a == 1f && c.r < 1f) n++;
 		return n;
 	}
 
@@ -146,14 +148,24 @@ public class KitchenBathTests
 		// Stage 5 of 5, two pixels a stage, in each piece of the head.
 		Assert.Equal(10, DirtPixels(8, 56, 8, 8));
 		Assert.Equal(10, DirtPixels(24, 48, 8, 8));
+		Texture2D before = Skin();
 		Game.Pet.dirtyArray[0] = 60f;
 		g.Do("frames 1");
 		Assert.Equal(6, DirtPixels(8, 56, 8, 8));
+		Assert.True(before == null, "the skin it replaced is destroyed");
 		// Slots 4 and 5 paint the same row, the arms.
 		Game.Pet.dirtyArray[4] = Game.Pet.dirtyArray[5] = 100f;
 		g.Do("frames 1");
 		Assert.Equal(4, DirtPixels(43, 62, 2, 2));
 		Assert.Equal(10, DirtPixels(41, 32, 2, 30));
+		// Slots 2 and 3 share the legs' row, which shows the dirtier and stays as it is.
+		Game.Pet.dirtyArray[2] = 100f;
+		Game.Pet.dirtyArray[3] = 0f;
+		g.Do("frames 1");
+		before = Skin();
+		g.Do("frames 1");
+		Assert.Same(before, Skin());
+		Assert.Equal(10, DirtPixels(34, 32, 2, 30));
 		Game.Pet.dirtyArray[0] = 0f;
 		g.Do("frames 1");
 		Assert.Equal(0, DirtPixels(8, 56, 8, 8));

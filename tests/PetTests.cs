@@ -20,8 +20,9 @@ public class PetTests
 
 		g.host.Quit();
 		float joy = Load.LoadFloat(settings.keyRadost);
-		PlayerPrefs.SetString(settings.keyQuitDateTime, DateTime.Now.AddMinutes(-10).ToString());
-		new Game("main", g.data);
+		PlayerPrefs.SetString(settings.keyQuitDateTime, DateTime.Now.AddMinutes(-10).ToString(System.Globalization.CultureInfo.InvariantCulture));
+		// The phone sends a resume at launch too; Awake has already recounted.
+		new Game("main", g.data).Do("resume");
 		// 10 minutes at 3 % a minute of a maximum of 100.
 		Assert.InRange(Game.Pet.radost, joy - 30.5f, joy - 29.5f);
 		Assert.Equal(100, Game.Pet.kolMonet);
@@ -85,7 +86,9 @@ public class PetTests
 		Assert.Equal(5, Game.Pet.myOpit);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Contains("the level 2", Game.Get<UILabel>("LevelUpPanel/Centr/Msg").text);
+		float joy = Game.Pet.radost;
 		g.Do("frames 25");
+		Assert.Equal(joy, Game.Pet.radost);
 		Assert.Contains("panel LevelUpPanel", g.Screen());
 		g.Do("click LevelUpPanel/Centr/OkBtn", "frames 25");
 		Assert.Equal(1f, Time.timeScale);

@@ -24,7 +24,10 @@ public class TutorialTests
 		Assert.True(Game.Pet.radost > joy);
 		g.Do("frames 700");
 		Assert.StartsWith("You have become real", Msg());
-		g.Do(Ok, "click LeftRightBtnPanel/TopRight/RightBtn", "frames 250");
+		g.Do(Ok, "click LeftRightBtnPanel/TopRight/RightBtn", "frames 100");
+		// The pet is in an idle animation while the message shows: the OK itself unlocks Sleep.
+		Game.Anim.Play("yawn", 0, 0);
+		g.Do("frames 150");
 		Assert.StartsWith("Here we have a", Msg());
 		g.Do(Ok, "click BedRoom/DownRight/SleepBtn", "frames 100");
 		Assert.True(Game.Pet.isSleeping);
