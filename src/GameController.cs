@@ -139,10 +139,10 @@ public class GameController : MonoBehaviour {
 				tagArray [svobTag] = true;
 
 				//рассчет координаты х
-				float cordX = -8.5f + (float)(star1);
+				float cordX = -8.5f + star1;
 				// Balls spawn 3 units above their cell and iTween moves them down by 3, so stars
 				// keeps the resting y, not the spawn y.
-				float cordY = -8.5f + (float)(star) + 3; //смещение для нахождения звезд в пределах стены
+				float cordY = -8.5f + star + 3; //смещение для нахождения звезд в пределах стены
 				//заполнение массива координат
 				stars [star, star1, 2] = cordX;
 				stars [star, star1, 3] = cordY - 3; //обратное смещение
@@ -155,8 +155,8 @@ public class GameController : MonoBehaviour {
 				svobTag ++;
 				// Higher rows take longer to fall, e.g. row 6 takes 0.75 s and row 11 about 1.38
 				// s.
-				float timeAnimate = (float)star/8f;
-				iTween.MoveBy(instansStar, iTween.Hash ("y", -3, "time", timeAnimate, "delay", (float)(0), "easeType","easeOutExpo"));
+				float timeAnimate = star/8f;
+				iTween.MoveBy(instansStar, iTween.Hash ("y", -3, "time", timeAnimate, "delay", 0f, "easeType","easeOutExpo"));
 			}
 		}
 		// Drag limits are the outer cell centres of the board, so a dragged point stays inside the
@@ -589,7 +589,7 @@ public class GameController : MonoBehaviour {
 						//анимация сдвига
 						float  time = 0.18f * Mathf.Abs(instansStar.transform.position.x - stars[touchRow, i, 2]);
 						iTween.MoveTo(instansStar, iTween.Hash("position", new Vector3(stars[touchRow, i, 2], stars[touchRow, i, 3], 0), 
-						                                  "time", time, "delay", (float)(0), "easeType","easeOutExpo"));
+						                                  "time", time, "delay", 0f, "easeType","easeOutExpo"));
 						if(i < 6 || i >= 12){
 							Destroy(instansStar, time);
 						}
@@ -604,7 +604,7 @@ public class GameController : MonoBehaviour {
 						//анимация сдвига
 						float  time = 0.18f * Mathf.Abs(instansStar.transform.position.y - stars[i, touchColl, 3]);
 						iTween.MoveTo(instansStar, iTween.Hash("position", new Vector3(stars[i, touchColl, 2], stars[i, touchColl, 3], 0), 
-						                                       "time", time, "delay", (float)(0), "easeType","easeOutExpo"));//анимация сдвига
+						                                       "time", time, "delay", 0f, "easeType","easeOutExpo"));//анимация сдвига
 						if(i < 6 || i >= 12){
 							Destroy(instansStar, time);
 						}
@@ -823,9 +823,9 @@ public class GameController : MonoBehaviour {
 						int rand = Random.Range (0, 7);
 						stars [i, j, 0] = rand;
 						stars [i, j, 1] = freeTag; 
-						float cordX = -8.5f + (float)(j);
+						float cordX = -8.5f + j;
 						
-						float cordY = -8.5f + (float)(i); 
+						float cordY = -8.5f + i; 
 						stars [i, j, 2] = cordX;
 						stars [i, j, 3] = cordY; 
 						stars [i, j, 4] = 0; //координата z
@@ -923,10 +923,10 @@ public class GameController : MonoBehaviour {
 					stars [i + 6 + tekLen, j + 6, 0] = newStarArr[i, j, 0];
 					stars [i + 6 + tekLen, j + 6, 1] = newStarArr[i, j, 1];
 					// Falls take 0.2 s per cell and start after 0.6 s so explosions play first.
-					float time = -0.2f * (float)tekLen;
+					float time = -0.2f * tekLen;
 					if(!isTimeOut) {
 						iTween.MoveTo(instansStar, iTween.Hash("position", new Vector3(stars [i + 6 + tekLen, j + 6, 2], stars [i + 6 + tekLen, j + 6, 3], 0), 
-					                                  "time", time, "delay", (float)(0.6), "easeType","easeOutExpo"));
+					                                  "time", time, "delay", 0.6f, "easeType","easeOutExpo"));
 					}
 					//переносим звезду в новое место
 					newStarArr[i + tekLen, j, 0] = newStarArr[i, j, 0];
@@ -968,9 +968,9 @@ public class GameController : MonoBehaviour {
 		if(score >= levelScore){
 				// Waits for the longest fall, 0.25 s per cell plus 0.6 s, e.g. a 3-cell drop waits
 				// 1.35 s.
-				Invoke ("gameWin", ((-0.25f) * (float)abolutLen)+0.6f);
+				Invoke ("gameWin", ((-0.25f) * abolutLen)+0.6f);
 		}else if(!isTimeOut){
-				Invoke ("scanArrayAndResult", ((-0.25f) * (float)abolutLen)+0.6f); //запускаем сканирование, можно вызвать метод с параметрами
+				Invoke ("scanArrayAndResult", ((-0.25f) * abolutLen)+0.6f); //запускаем сканирование, можно вызвать метод с параметрами
 		}
 	}
 
@@ -1111,7 +1111,7 @@ public class GameController : MonoBehaviour {
 			resultPanel.alpha = 1; //расчет очков
 			//добовление монет в базу данных
 			playerProperties.myProp.kolMonet += kolCoinsForWin;
-			Save.SaveInt(settings.keyKolCoins, (int)playerProperties.myProp.kolMonet);//записываем в базу
+			Save.SaveInt(settings.keyKolCoins, playerProperties.myProp.kolMonet);//записываем в базу
 			settings.updateKeychainCoins();
 			playerProperties.myProp.radost += kolRadostForWin;
 				
@@ -1183,7 +1183,7 @@ public class GameController : MonoBehaviour {
 				float timeAnimate = Random.Range (0.2f, 0.7f);
 				iTween.Stop(instansStar);
 				iTween.MoveTo(instansStar, iTween.Hash("position", new Vector3(x2, y2 , 0), 
-				                                       "time", timeAnimate, "delay", (float)(0), "easeType","easeOutCirc"));
+				                                       "time", timeAnimate, "delay", 0f, "easeType","easeOutCirc"));
 			}
 		}
 		Invoke ("delMyBalls", 0.7f);

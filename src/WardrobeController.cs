@@ -51,7 +51,7 @@ public class WardrobeController : MonoBehaviour {
 			tArr = Resources.LoadAll ("Skins/basic", typeof(Texture));
 
 			for(int i=0;i<tArr.Length;i++){
-				SkinsManager.SaveTextureWithName(tArr[i] as Texture2D,"basic/"+((Texture)tArr[i]).name, false);
+				SkinsManager.SaveTextureWithName(tArr[i] as Texture2D,"basic/"+tArr[i].name, false);
 			}
 		}
 
@@ -62,7 +62,7 @@ public class WardrobeController : MonoBehaviour {
 			tArr = Resources.LoadAll ("Skins/auxiliary", typeof(Texture));
 		
 			for(int i=0;i<tArr.Length;i++){
-				SkinsManager.SaveTextureWithName(tArr[i] as Texture2D,"auxiliary/"+((Texture)tArr[i]).name, false);
+				SkinsManager.SaveTextureWithName(tArr[i] as Texture2D,"auxiliary/"+tArr[i].name, false);
 			}
 		}
 

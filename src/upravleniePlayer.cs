@@ -930,7 +930,7 @@ public class upravleniePlayer : MonoBehaviour {
 		}
 
 		// Integer division. For example, 7 dirty pixels with artefactCount 2 read back as stage 3.
-		nomForArtef=(int)(nomForArtef/artefactCount);
+		nomForArtef=nomForArtef/artefactCount;
 
 		// When the measured stage already equals the target, nothing is repainted or reassembled.
 		// That is what keeps the per-frame DirtVisual calls cheap.
