@@ -11,9 +11,8 @@ public class ChildPanelControl : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	var scVar = true;
 	// Only an alpha of exactly 0 or 1 changes the child. Values in between leave it as it is.
-	if ((childPanel.activeSelf == scVar)&(self.alpha==0.0f)){
+	if ((childPanel.activeSelf)&(self.alpha==0.0f)){
 		if (cPanel != null) {
 		cPanel.alpha = 0f;
 		}

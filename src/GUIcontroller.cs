@@ -163,7 +163,7 @@ public class GUIcontroller : MonoBehaviour
 		labelMain = GameObject.Find("LabelMain").GetComponent<UILabel>();
         coinLabel = GameObject.Find("CoinsLabel").GetComponent<UILabel>();
         levelUpPanel = GameObject.Find("LevelUpPanel").GetComponent<UIPanel>();
-        levelUpMsg = GameObject.Find("LevelUpPanel/Centr/Msg").gameObject.GetComponent<UILabel>();
+        levelUpMsg = GameObject.Find("LevelUpPanel/Centr/Msg").GetComponent<UILabel>();
         warningPanel = GameObject.Find("WarningPanel").GetComponent<UIPanel>();
 		textureTint = GameObject.Find("NigthPanel").GetComponent<UIPanel>();
         

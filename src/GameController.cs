@@ -510,8 +510,7 @@ public class GameController : MonoBehaviour {
 	/// </summary>
 	void scanArrayAndResult(){//ощуествляет сканирования массива и удаление шаров, перемещение его и выдает открешний результат по ощуествлению хода
 		isScanOrDel = true;
-		bool flag = scanNewStarArr(); //ищем взрыв 
-		if(flag){
+		if(scanNewStarArr()){ //ищем взрыв 
 			//при взрыве если тянули то вернуть шарики назад  и отсоединить возникшие со старого массива
 			for(int i=0; i<6; i++){
 				for(int j=0; j<6; j++){
@@ -907,7 +906,7 @@ public class GameController : MonoBehaviour {
 					// freed at once for the next spawn.
 					Destroy (instansStar, 0.3f);
 					tagArray [(int)newStarArr [i, j, 1]] = false; //отобразить, что место свободно
-					GameObject particleVzriv1 = (GameObject)Instantiate (particleVzriv, instansStarVector, Quaternion.identity);
+					Instantiate (particleVzriv, instansStarVector, Quaternion.identity);
 					kolStarInBlock[(int)newStarArr [i, j, 3], 0] ++;
 					kolStarInBlock[(int)newStarArr [i, j, 3], 1] += stars [i + 6, j + 6, 2];
 					kolStarInBlock[(int)newStarArr [i, j, 3], 2] += stars [i + 6, j + 6, 3];
@@ -1117,9 +1116,6 @@ public class GameController : MonoBehaviour {
 				
 				for (int i1 = 6; i1 < 12; i1++) {
 						for (int j1 = 6; j1 < 12; j1++) {
-								// Computed but unused.
-								float dd = ((float)i1 -2) / 10;
-							
 								GameObject instansStar = getBallByTag((int)stars [i1, j1, 1]);
 								Vector3 instansStarVector = new Vector3(instansStar.transform.position.x, instansStar.transform.position.y, instansStar.transform.position.z);
 								GameObject particleVzriv1 = (GameObject)Instantiate (particleVzriv, instansStarVector, Quaternion.identity);

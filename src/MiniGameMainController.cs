@@ -93,9 +93,7 @@ public class MiniGameMainController : MonoBehaviour {
 
     public void PlayBtnClicked()
     {
-        string scenName = string.Empty;
-
-        scenName = miniGame[selectedGame].GetComponent<MiniGameObj>().gameSceneName;
+        string scenName = miniGame[selectedGame].GetComponent<MiniGameObj>().gameSceneName;
 
         if (scenName != string.Empty)
         {

@@ -24,12 +24,11 @@ public bool bonus;
 		Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
 		RaycastHit h;
 		if (transform.GetChild(0).collider.Raycast(ray, out h, 100.0f)) {
-		int ball = GetComponent<Properties>().myTag;
 				// A touch is handed to the controller only while it reports no movement.
 				if (!myContr.isMove) {
 				Debug.Log ("myContr.isBallTouchBegan = true");
 		myContr.isBallTouchBegan = true;
-		myContr.touchBallTag = ball;
+		myContr.touchBallTag = myTag;
 		myContr.startTouchPoint = Input.GetTouch(0).position;
 		
 		}

@@ -193,8 +193,7 @@ public class TrainerScript : MonoBehaviour
 	{
 		if (selectedBtn >= 0)
 		{
-			Vector3 buffVec = btns[selectedBtn].gameObject.transform.position;
-			finger.transform.position = new Vector3(buffVec.x ,buffVec.y ,buffVec.z);
+			finger.transform.position = btns[selectedBtn].gameObject.transform.position;
 			fingerMover.moving = true;
 		}
 		else

@@ -138,25 +138,22 @@ public class UISliderAdv : IgnoreTimeScale
 		// Treats tiny values as zero so an empty bar draws nothing.
 		if (val < 0.001f) val = 0f;
 
-		float modVal = prwValue;
 		prValue = val;
 
-		float mVal = prwValue;
-		
 		Vector3 local = mSize;
 		
-		if ((direction == Direction.Horizontal))
+		if (direction == Direction.Horizontal)
 		{
-			local.x *= (mVal);
+			local.x *= val;
 		}
 		else
 		{
-			local.y *= (mVal);
+			local.y *= val;
 		}
 
 		if (mPRFilled != null && mPRFilled.type == UISprite.Type.Filled)
 		{
-			mPRFilled.fillAmount = mVal;
+			mPRFilled.fillAmount = val;
 		} 
 		else if (preview != null)
 		{

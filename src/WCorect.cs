@@ -9,9 +9,6 @@ public class WCorect : MonoBehaviour {
 	public float mybot;
 	// Use this for initialization
 	void Start () {
-		// Integer division, so for example 768 pixels gives 1 rather than 1.78.
-		float scale = 1366 / Screen.height;
-		UIPanel panel = gameObject.GetComponent<UIPanel>();
 		mytop = top.transform.localPosition.y;
 		mybot = down.transform.localPosition.y;
 	}

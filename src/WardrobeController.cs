@@ -102,8 +102,6 @@ public class WardrobeController : MonoBehaviour {
 		string[] files;
 		string name;
 		int j=0;
-		int k=0;
-		int h=0;
 		Texture2D tex=new Texture2D(64,64);
 		
 		// The three lists run in parallel and are indexed by button position, so entry i here must
@@ -203,7 +201,6 @@ public class WardrobeController : MonoBehaviour {
 				// into skinKey.
 				skinKey.Add(CreateButton("BaaaKey"+j,"SKIN",tex));
 				j++;
-				k++;
 				activeSkin.Add(true);
 				emptyCels--;
 			}
@@ -320,9 +317,9 @@ public class WardrobeController : MonoBehaviour {
 			}
 		}
 
-		UIDragPanelContents dragContent = g.AddComponent<UIDragPanelContents>();
+		g.AddComponent<UIDragPanelContents>();
 
-		WardrobeKeyHook button1 = g.AddComponent<WardrobeKeyHook>();
+		g.AddComponent<WardrobeKeyHook>();
 		
 		// The panel is reset and the grid repositioned after each add, so the new cell is laid out
 		// at once.

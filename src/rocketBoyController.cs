@@ -90,7 +90,7 @@ public class rocketBoyController : MonoBehaviour {
 		previousCoin = newCoin;
 			// Places 20 coins at x=0. The first is at y=8 and each next one is 10 to 14 units
 			// higher.
-			GameObject newObj = (GameObject) Instantiate(coinsPrefabs[newCoin], new Vector3(0.0f, rasstoyanie, 0.0f), Quaternion.identity);
+			Instantiate(coinsPrefabs[newCoin], new Vector3(0.0f, rasstoyanie, 0.0f), Quaternion.identity);
 			rasstoyanie +=Random.Range(10, 15);
 		}
 	}

@@ -196,8 +196,7 @@ public class upravleniePlayer : MonoBehaviour {
 
 			// viborOblaka may replace 1 with 4 when a need is pressing, so the animation is chosen
 			// after that call.
-			int nomAnim=viborOblaka(randomAnim); //выбирает запрос, который отображается в случае анимации безделья
-			randomAnim=nomAnim;
+			randomAnim=viborOblaka(randomAnim); //выбирает запрос, который отображается в случае анимации безделья
 			if(randomAnim==1){
 				audioSettings.thisScript.playZevaet();
 			}else if(randomAnim==3){
@@ -738,18 +737,17 @@ public class upravleniePlayer : MonoBehaviour {
 	}
 
 	public void  vklParticle ( int nom ) { //запуск партиклов для перемещения эндермена
-		GameObject pObj;
 		if(nom==1){
-			pObj=(GameObject)Instantiate(particleVzriv, new Vector3(transform.position.x, particleY[vozrast], -0.2f), Quaternion.identity);
+			Instantiate(particleVzriv, new Vector3(transform.position.x, particleY[vozrast], -0.2f), Quaternion.identity);
 		}else{
-			pObj=(GameObject)Instantiate(particleVzriv2, new Vector3(transform.position.x, particleY[vozrast], -0.2f), Quaternion.identity);
+			Instantiate(particleVzriv2, new Vector3(transform.position.x, particleY[vozrast], -0.2f), Quaternion.identity);
 		}
 	}
 
 	public void  playBall () { //создание игрового мяча
 		// Only one ball exists at a time; any object tagged tagBall is removed first.
 		destroyBall(); //каждый раз перед созданием нового убиваем уже существующий
-		GameObject bObj=(GameObject)Instantiate(ballPrefab, new Vector3(0, 2.5f, -1), Quaternion.identity);
+		Instantiate(ballPrefab, new Vector3(0, 2.5f, -1), Quaternion.identity);
 	}
 
 	private void destroyBall(){
@@ -830,7 +828,6 @@ public class upravleniePlayer : MonoBehaviour {
 	}
 
 	public void cutSkin(Texture2D tex, ArrayList targetArray){ //вырезает из текстуры скина все части и закидывает их в выходной массив в соответсвующем порядке
-		Texture2D skin2D=tex;
 		if(targetArray.Count>0){
 			// Reused lists are emptied first, so the index layout always starts at 0.
 			targetArray.Clear();
@@ -838,7 +835,7 @@ public class upravleniePlayer : MonoBehaviour {
 
 		for(int i=0; i<5; i++){
 			for(int j=0; j<6; j++){
-				targetArray.Add(getTexFromTexByRect(skin2D, new Rect(skinMap[i,j].x, skinMap[i,j].y, skinMap[i,j].z, skinMap[i,j].w)));
+				targetArray.Add(getTexFromTexByRect(tex, new Rect(skinMap[i,j].x, skinMap[i,j].y, skinMap[i,j].z, skinMap[i,j].w)));
 			}
 		}
 	}
