@@ -912,43 +912,43 @@ public class GUIcontroller : MonoBehaviour
 		// The level-up and warning bands are checked with ranges, so other layers added on top
 		// still keep them open.
 		if (curentRoom >= 20000 && curentRoom < 21000) {
-			ShowPanel(0, levelUpPanel);
+			ShowPanel((int)FType.Center, levelUpPanel);
 		} else {
-			HidePanel(0, levelUpPanel);
+			HidePanel((int)FType.Center, levelUpPanel);
 		}
 
 		if (curentRoom >= 21000 && curentRoom < 22000) {
-			ShowPanel(0, warningPanel);
+			ShowPanel((int)FType.Center, warningPanel);
 		} else {
-			HidePanel(0, warningPanel);
+			HidePanel((int)FType.Center, warningPanel);
 		}
 
 		if (curentRoom > 1000 && curentRoom < 10000) {
-			ShowPanel(1, shop);
+			ShowPanel((int)FType.Top, shop);
 		} else {
-			HidePanel(1, shop);
+			HidePanel((int)FType.Top, shop);
 		}
 
 		if (curentRoom == 11) {
-			ShowPanel(1, miniGameRoom);
+			ShowPanel((int)FType.Top, miniGameRoom);
 		} else {
-			HidePanel(1, miniGameRoom);
+			HidePanel((int)FType.Top, miniGameRoom);
 		}
 		if (curentRoom == 12) {
-			ShowPanel(1, wardrobe);
+			ShowPanel((int)FType.Top, wardrobe);
 		} else {
-			HidePanel(1, wardrobe);
+			HidePanel((int)FType.Top, wardrobe);
 		}
 		if (curentRoom == 112) {
-			ShowPanel(1, buyPlace);
+			ShowPanel((int)FType.Top, buyPlace);
 		} else {
-			HidePanel(1, buyPlace);
+			HidePanel((int)FType.Top, buyPlace);
 		}
         
         if (curentRoom > 23000 && curentRoom < 24000) {
-			ShowPanel(1, statusPanel);
+			ShowPanel((int)FType.Top, statusPanel);
 		} else {
-			HidePanel(1, statusPanel);
+			HidePanel((int)FType.Top, statusPanel);
 		}
 
         // The bars are refreshed every frame, after the panel states are set.

@@ -155,10 +155,10 @@ public class WardrobeController : MonoBehaviour {
 		// Purchase state is copied from the keychain store into Save on every open. Any nonzero
 		// keychain value counts as bought.
 		for (int i=0;i<15;i++) {
-			if(CryptoPlayerPrefs.GetInt("KeychainSkin_"+i)==0){
-				Save.SaveBool("Skin_"+i,false);
+			if(CryptoPlayerPrefs.GetInt(settings.keychainKeySkin_+i)==0){
+				Save.SaveBool(settings.keySkin+i,false);
 			}else{
-				Save.SaveBool("Skin_"+i,true);
+				Save.SaveBool(settings.keySkin+i,true);
 			}
 		}
 		UpdateBuyedSkins ();
@@ -218,7 +218,7 @@ public class WardrobeController : MonoBehaviour {
 
 	public void UpdateBuyedSkins(){
 		for (int i=0; i<buyedSkn.Count; i++) {
-			buyedSkn[i]=Load.LoadBool("Skin_"+i);
+			buyedSkn[i]=Load.LoadBool(settings.keySkin+i);
 		}
 	}
 
@@ -452,7 +452,7 @@ public class WardrobeController : MonoBehaviour {
 			buyedSkn[selectedSkin]=true;
 			// The Save key uses the same index as the keychain key read in SkinLoader, so slot
 			// order must stay stable.
-			Save.SaveBool("Skin_"+selectedSkin,true);
+			Save.SaveBool(settings.keySkin+selectedSkin,true);
 			settings.updateKeychainAllSkin();
 			settings.updateKeychainCoins();
 			UpdateSkinsStatus();

@@ -177,18 +177,18 @@ public class settings : MonoBehaviour {
 		Save.SaveInt("UserCels", CryptoPlayerPrefs.GetInt(keychainKeyCells));
 		for(int i=1; i<5; i++) {
 			// Any nonzero value counts as owned.
-			if(CryptoPlayerPrefs.GetInt("keyKeychainGame" + i) == 0) {
-				Save.SaveBool("keyBuyGame" + i, false);
+			if(CryptoPlayerPrefs.GetInt(keyKeychainGame + i) == 0) {
+				Save.SaveBool(keyBuyGame + i, false);
 			} else {
-				Save.SaveBool("keyBuyGame" + i, true);
+				Save.SaveBool(keyBuyGame + i, true);
 			}
 		}
 		
 		for(int i = 0; i < 15; i++) {
 			if(CryptoPlayerPrefs.GetInt(keychainKeySkin_ + i) == 0 ) {
-				Save.SaveBool("Skin_" + i, false); 
+				Save.SaveBool(keySkin + i, false); 
 			} else {
-				Save.SaveBool("Skin_" + i, true);
+				Save.SaveBool(keySkin + i, true);
 			}
 		}
 	}
