@@ -562,12 +562,12 @@ public class GameController : MonoBehaviour {
 							// Column 2 is read as the "bonus type"; deleteAndMove overwrites that
 							// column with move offsets.
 							float bonusType = newStarArr[i,j,2];//тип бонусного шара
-							for(int djx = i-1; djx<=i+1; djx++){ //преобразуем в такие шары окружающие бонусную звезду
-								for(int tjx = j-1; tjx<=j+1; tjx++){
-									Debug.Log("d="+djx+" t="+tjx);
-									if(djx >= 0 && djx < 6 && tjx >= 0 && tjx < 6){ //в границах масива
-										newStarArr[djx,tjx,3] = 1;
-										newStarArr[djx,tjx,2] = bonusType;
+							for(int row = i-1; row<=i+1; row++){ //преобразуем в такие шары окружающие бонусную звезду
+								for(int col = j-1; col<=j+1; col++){
+									Debug.Log("d="+row+" t="+col);
+									if(row >= 0 && row < 6 && col >= 0 && col < 6){ //в границах масива
+										newStarArr[row,col,3] = 1;
+										newStarArr[row,col,2] = bonusType;
 									}
 								}
 							}
@@ -681,17 +681,17 @@ public class GameController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Marks the horizontal run through (x0, y0) of type ttt with block number zzz and follows
-	/// crossing vertical runs of the same type.
+	/// Marks the horizontal run through (x0, y0) of type ballType with block number nomBloka and
+	/// follows crossing vertical runs of the same type.
 	/// </summary>
-	int proverkaStroki(int zzz, int ttt, int x0, int y0, int lenOld){
+	int proverkaStroki(int nomBloka, int ballType, int x0, int y0, int lenOld){
 		//копируем из proverkaStolba, и заменяем столбцы на строки
 		int len = - 1;
 		int kolBlokov = 0;
 		int y1 = y0;
 		// Walks left to the first ball of the run; the break keeps the index from going below
 		// zero.
-		while (newStarArr[x0, y1,0] == ttt) {
+		while (newStarArr[x0, y1,0] == ballType) {
 						//поиск начала блока в массиве
 						y1 --;
 						if(y1 < 0)
@@ -699,7 +699,7 @@ public class GameController : MonoBehaviour {
 				}
 		y1++;
 		int yStart = y1; //начало блока
-		while(newStarArr [x0, y1,0] == ttt){
+		while(newStarArr [x0, y1,0] == ballType){
 			y1++;
 			len++;
 			if(y1 >= n)
@@ -707,8 +707,8 @@ public class GameController : MonoBehaviour {
 		}
 		if (len > 0) {
 			y1 = yStart;
-			while(newStarArr [x0, y1,0] == ttt){
-				newStarArr[x0,y1, 3] = zzz; //присваеваем всем элементам данный номер блока
+			while(newStarArr [x0, y1,0] == ballType){
+				newStarArr[x0,y1, 3] = nomBloka; //присваеваем всем элементам данный номер блока
 				y1++;
 				if(y1 >= n)
 					break;
@@ -719,16 +719,16 @@ public class GameController : MonoBehaviour {
 		//проверка идет вдоль движения и поперек масива
 		if(!(lenOld < 1 && len < 1)){ //проверка нах взрыв или поперечного взрыва
 			y1 = yStart;
-			while(newStarArr [x0, y1,0] == ttt){
+			while(newStarArr [x0, y1,0] == ballType){
 				bool isFind = false;
-				if(x0+1 < n && newStarArr[x0+1,y1,0] == ttt && newStarArr[x0+1,y1,3] == 0){
+				if(x0+1 < n && newStarArr[x0+1,y1,0] == ballType && newStarArr[x0+1,y1,3] == 0){
 					isFind = true;
-					int kolBlokov1 = proverkaStolb(zzz, ttt, x0, y1, len);
+					int kolBlokov1 = proverkaStolb(nomBloka, ballType, x0, y1, len);
 					if(kolBlokov1 > 0)
 						kolBlokov += kolBlokov1;
 				}
-				if(x0-1 >= 0 && !isFind && newStarArr[x0-1,y1,0] == ttt && newStarArr[x0-1,y1,3] == 0){
-					int kolBlokov1 = proverkaStolb(zzz, ttt, x0, y1, len);
+				if(x0-1 >= 0 && !isFind && newStarArr[x0-1,y1,0] == ballType && newStarArr[x0-1,y1,3] == 0){
+					int kolBlokov1 = proverkaStolb(nomBloka, ballType, x0, y1, len);
 					if(kolBlokov1 > 0)
 						kolBlokov += kolBlokov1;
 				}
@@ -747,11 +747,11 @@ public class GameController : MonoBehaviour {
 	/// Column version of proverkaStroki: marks the vertical run through (x0, y0) and follows
 	/// crossing horizontal runs.
 	/// </summary>
-	int proverkaStolb(int zzz, int ttt, int x0, int y0, int lenOld){
+	int proverkaStolb(int nomBloka, int ballType, int x0, int y0, int lenOld){
 		int len = - 1;
 		int kolBlokov = 0;
 		int x1 = x0;
-		while (newStarArr[x1, y0,0] == ttt) {
+		while (newStarArr[x1, y0,0] == ballType) {
 						//поиск начала блока в массиве
 						x1 --;
 						if(x1 < 0)
@@ -759,7 +759,7 @@ public class GameController : MonoBehaviour {
 				}
 		x1++;
 		int xStart = x1; //начало блока
-		while(newStarArr [x1, y0,0] == ttt){
+		while(newStarArr [x1, y0,0] == ballType){
 			x1++;
 			len++;
 			if(x1 >= n)
@@ -767,8 +767,8 @@ public class GameController : MonoBehaviour {
 		}
 		if (len > 0) {
 			x1 = xStart;
-			while(newStarArr [x1, y0,0] == ttt){
-				newStarArr[x1,y0, 3] = zzz; //присваеваем всем элементам данный номер блока
+			while(newStarArr [x1, y0,0] == ballType){
+				newStarArr[x1,y0, 3] = nomBloka; //присваеваем всем элементам данный номер блока
 				x1++;
 				if(x1 >= n)
 					break;
@@ -779,18 +779,18 @@ public class GameController : MonoBehaviour {
 		//проверка идет вдоль движения и поперек масива
 		if(!(lenOld < 1 && len < 1)){ //проверка нах взрыв или поперечного взрыва
 			x1 = xStart;
-			while(newStarArr [x1, y0,0] == ttt){
+			while(newStarArr [x1, y0,0] == ballType){
 				bool isFind = false;
-				// Unlike the row version this tests against zzz, not 0, so cells of another block
-				// can be merged into this one.
-				if(y0+1 < n && newStarArr[x1,y0+1,0] == ttt && newStarArr[x1,y0+1,3] != zzz){
+				// Unlike the row version this tests against nomBloka, not 0, so cells of another
+				// block can be merged into this one.
+				if(y0+1 < n && newStarArr[x1,y0+1,0] == ballType && newStarArr[x1,y0+1,3] != nomBloka){
 					isFind = true;
-					int kolBlokov1 = proverkaStroki(zzz, ttt, x1, y0, len);
+					int kolBlokov1 = proverkaStroki(nomBloka, ballType, x1, y0, len);
 					if(kolBlokov1 > 0)
 						kolBlokov += kolBlokov1;
 				}
-				if(y0-1 >= 0 && !isFind && newStarArr[x1,y0-1,0] == ttt && newStarArr[x1,y0-1,3] != zzz){
-					int kolBlokov1 = proverkaStroki(zzz, ttt, x1, y0, len);
+				if(y0-1 >= 0 && !isFind && newStarArr[x1,y0-1,0] == ballType && newStarArr[x1,y0-1,3] != nomBloka){
+					int kolBlokov1 = proverkaStroki(nomBloka, ballType, x1, y0, len);
 					if(kolBlokov1 > 0)
 						kolBlokov += kolBlokov1;
 				}

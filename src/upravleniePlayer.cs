@@ -916,10 +916,10 @@ public class upravleniePlayer : MonoBehaviour {
 		int nomForArtef=0;
 		// Measures the current stage from piece 3 of the row only. It counts the non-white pixels
 		// of the dirt mask and assumes the other five pieces carry the same amount.
-		int inverseWid=((Texture2D)arrChastiTela[bodyPart*6+3]).width;
-		int inverseHei=((Texture2D)arrChastiTela[bodyPart*6+3]).height;
-		for(int i=0; i<inverseWid; i++){
-			for(int j=0; j<inverseHei; j++){
+		int pieceWid=((Texture2D)arrChastiTela[bodyPart*6+3]).width;
+		int pieceHei=((Texture2D)arrChastiTela[bodyPart*6+3]).height;
+		for(int i=0; i<pieceWid; i++){
+			for(int j=0; j<pieceHei; j++){
 				if(((Texture2D)arrChastiTelaDirty[bodyPart*6+3]).GetPixel(i, j)!=Color.white){
 					nomForArtef++;
 				}
@@ -946,9 +946,9 @@ public class upravleniePlayer : MonoBehaviour {
 						while(!next){
 							// Random.Range on ints excludes the upper bound, so the coordinates
 							// stay inside the piece.
-							int inverseRndX=UnityEngine.Random.Range(0, wid);
-							int inverseRndY=UnityEngine.Random.Range(0, hei);
-							if(((Texture2D)arrChastiTelaDirty[bodyPart*6+i]).GetPixel(inverseRndX, inverseRndY)==Color.white){ //если пиксель белый, то делаем его грязным
+							int rndX=UnityEngine.Random.Range(0, wid);
+							int rndY=UnityEngine.Random.Range(0, hei);
+							if(((Texture2D)arrChastiTelaDirty[bodyPart*6+i]).GetPixel(rndX, rndY)==Color.white){ //если пиксель белый, то делаем его грязным
 								Color resColor=new Color();
 								// Dirt pixels are grey with r = g = b in 0..0.4. Their red channel
 								// is therefore never 1, which the compose step relies on.
@@ -956,7 +956,7 @@ public class upravleniePlayer : MonoBehaviour {
 								resColor.g=resColor.r;
 								resColor.b=resColor.r;
 								resColor.a=1f;
-								((Texture2D)arrChastiTelaDirty[bodyPart*6+i]).SetPixel(inverseRndX, inverseRndY, resColor);
+								((Texture2D)arrChastiTelaDirty[bodyPart*6+i]).SetPixel(rndX, rndY, resColor);
 								next=true;
 							}else{
 								num++;
@@ -980,11 +980,11 @@ public class upravleniePlayer : MonoBehaviour {
 					int wid=((Texture2D)arrChastiTela[bodyPart*6+i]).width;
 					int hei=((Texture2D)arrChastiTela[bodyPart*6+i]).height;
 					if(wid*hei>nomForModDirty*artefactCount){ //если пикселей в текстуре больше, чем количество грязи, то очищаем лишнюю грязь в части тела
-						int inverseNom=nomForArtef;
+						int nomToClear=nomForArtef;
 						for(int j=0; j<wid; j++){
 							for(int z=0; z<hei; z++){
-								if(((Texture2D)arrChastiTelaDirty[bodyPart*6+i]).GetPixel(j, z)!=Color.white && inverseNom>0){
-									inverseNom--;
+								if(((Texture2D)arrChastiTelaDirty[bodyPart*6+i]).GetPixel(j, z)!=Color.white && nomToClear>0){
+									nomToClear--;
 									((Texture2D)arrChastiTelaDirty[bodyPart*6+i]).SetPixel(j, z, Color.white);
 								}
 							}
