@@ -425,10 +425,10 @@ public class GUIcontroller : MonoBehaviour
     public void ShowLevelUpMsg(int level) {
         // A single | evaluates both comparisons, which gives the same result here.
         if (level == 5 | level == 10) {
-            if ((levelUpMsg) != null)
+            if (levelUpMsg != null)
                 levelUpMsg.text = "Congratulations!\nYour pet has\nbecome more mature!\nNow it is available\nmore clothes!";
         } else {
-            if ((levelUpMsg) != null)
+            if (levelUpMsg != null)
                 levelUpMsg.text = "Hooray!\nYour pet gets\nthe level " + level;
         }
         // Layers of 1000 and up (shop, warning, status) close first, as the +20000 layer over

@@ -423,7 +423,7 @@ public class GameController : MonoBehaviour {
 				
 				//смещение трогаемого шара
 				GameObject instansStar = getBallByTag(touchBallTag);
-				Vector3 instansStarVector = new Vector3(instansStar.transform.position.x, instansStar.transform.position.y, instansStar.transform.position.z);
+				Vector3 instansStarVector = instansStar.transform.position;
 
 				//определяем колво смещения для строки и колонки
 				if(isGoriz){
@@ -900,7 +900,7 @@ public class GameController : MonoBehaviour {
 						CancelInvoke ("destroyBonus");
 						Debug.Log("!!!!!!!CancelInvoke destroyBonus");
 					}
-					Vector3 instansStarVector = new Vector3(instansStar.transform.position.x, instansStar.transform.position.y, instansStar.transform.position.z);
+					Vector3 instansStarVector = instansStar.transform.position;
 					iTween.RotateBy(instansStar, new Vector3(0, 3, 0), 0.3f);
 					// The spin takes 0.3 s and the object is destroyed when it ends; its tag is
 					// freed at once for the next spawn.
@@ -1117,7 +1117,7 @@ public class GameController : MonoBehaviour {
 				for (int i1 = 6; i1 < 12; i1++) {
 						for (int j1 = 6; j1 < 12; j1++) {
 								GameObject instansStar = getBallByTag((int)stars [i1, j1, 1]);
-								Vector3 instansStarVector = new Vector3(instansStar.transform.position.x, instansStar.transform.position.y, instansStar.transform.position.z);
+								Vector3 instansStarVector = instansStar.transform.position;
 								GameObject particleVzriv1 = (GameObject)Instantiate (particleVzriv, instansStarVector, Quaternion.identity);
 								particleVzriv1.particleSystem.startDelay = 0;
 								iTween.Stop(instansStar);
